@@ -1,0 +1,26 @@
+/// <summary>
+/// Numbers are fixed explicitly, so reordering members keeps each value.
+/// </summary>
+public enum SkillType {
+	Health = 0,
+	Armor = 1,
+	WRate = 2,
+	Hero = 3,
+	Awesome = 4,
+	WPower = 5
+}
+public enum ScreenPosition{
+	UpperLeft, UpperMiddle,UpperRight, Left, Middle, Right, LowerLeft, LowerMiddle, LowerRight
+
+}
+/// <summary>
+/// Order sets values; inserting a tier shifts later ones.
+/// </summary>
+public enum Skills
+{
+	Health1, Health2, Health3, Armor1, Armor2, Armor3, WRate1, WRate2, WRate3, WRate4, Hero,Awesome, WPower1, WPower2, WPower3, WPower4
+}
+public enum SoundType
+{
+	Die, Shoot, Reloading
+}
