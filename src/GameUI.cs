@@ -234,3 +234,22 @@ public class PowerUpsUI
             timerDoneAudio.Play();
     }
 }
+
+[System.Serializable]
+public class EndGameWindow
+{
+    public GameObject panel;
+    public GameObject winText;
+    public GameObject nextButton;
+    public GameObject buyPanel;
+    public GameObject retryButtun;
+    public GameObject loseText;
+}
+
+[System.Serializable]
+public class SoundButton
+{
+    public Image image;
+    public Sprite onSprite;
+    public Sprite offSprite;
+}

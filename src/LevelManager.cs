@@ -124,6 +124,8 @@ public class LevelManager : MonoBehaviour
 
     public void StartSpawn()
     {
+        // Play begins here: the gunner aims and shoots, and enemies fire at him.
+        Player.Instance.isDead = false;
         wave = StartCoroutine(Waves());
         if (SniperManager.Instance != null)
             SniperManager.Instance.StartSpawn();
@@ -237,7 +239,7 @@ public class LevelManager : MonoBehaviour
             }
         }
 
-        GameUI.instance.EndGame(true, false);
+        GameUI.instance.EndGame(true, firstOpenDemoOfPaidLevel);
         Time.timeScale = 0;
         // Post-increment saves the current level, then raises it; the region save below stores the
         // next level number, which unlocks it in the picker.

@@ -75,11 +75,11 @@ public class Profiles : MonoBehaviour
 		if(currProfileName == null || currProfileName == string.Empty)
 		{
 			currProfileName = profileName1 = loginInputFieldGO.GetComponent<InputField>().text;
+			SaveProfile("profile1", profileName1);
 		}
 		LoginAlreadyCreatedMainMenu();
 		// SaveProfile also refreshes the profile index that SaveData keeps.
 		SaveProfile("currProfile", currProfileName);
-		SaveProfile("profile1", profileName1);
 	}
 
 	public void PressBackFromProfileWindow()

@@ -395,7 +395,7 @@ public class SkillsStoreManager : MonoBehaviour
 
         SaveData.instance.SetSave(Prefs.DesertLevel, 1);
         SaveData.instance.SetSave(Prefs.ForestLevel, 1);
-        SaveData.instance.SetSave(Prefs.DesertLevel, 1);
+        SaveData.instance.SetSave(Prefs.IcelandLevel, 1);
     }
 
     public void NextStage()

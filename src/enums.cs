@@ -24,3 +24,17 @@ public enum SoundType
 {
 	Die, Shoot, Reloading
 }
+/// <summary>
+/// Saves and the area slider hold these numbers.
+/// </summary>
+public enum LevelType
+{
+	desert = 0, forest = 1, iceland = 2
+}
+/// <summary>
+/// The saved weapon number is cast to this, so the player bullets keep 0 to 4.
+/// </summary>
+public enum BulletType
+{
+	Player0Bullet = 0, Player1Bullet = 1, Player2Bullet = 2, Player3Bullet = 3, Player4Bullet = 4, AliensBullet, SniperBullet
+}
