@@ -154,12 +154,7 @@ namespace UnityEngine
             Send("OnGUI");
             guiClicked = null;
             Resume(true);
-            while (doomed.Count > 0)
-            {
-                GameObject[] list = doomed.ToArray();
-                doomed.Clear();
-                foreach (GameObject go in list) DestroyNow(go);
-            }
+            DestroyDoomed();
             Input.down = Input.up = pointerOverUI = false;
             Input.keys.Clear();
             if (loadRequest == null) return false;
@@ -180,6 +175,7 @@ namespace UnityEngine
             Batch(scenes[index].build);
             foreach (MonoBehaviour mb in Behaviours())
                 if (Runs(mb)) Call(mb, "OnLevelWasLoaded", index);
+            DestroyDoomed();
         }
 
         internal static GameObject Prefab(string path)
@@ -262,6 +258,17 @@ namespace UnityEngine
         internal static void MarkDestroy(Object obj)
         {
             if (obj is GameObject go && !doomed.Contains(go)) doomed.Add(go);
+        }
+
+        /// <summary>Objects destroyed during a frame or a scene load go before the next frame.</summary>
+        static void DestroyDoomed()
+        {
+            while (doomed.Count > 0)
+            {
+                GameObject[] list = doomed.ToArray();
+                doomed.Clear();
+                foreach (GameObject go in list) DestroyNow(go);
+            }
         }
 
         static void DestroyNow(GameObject go)
