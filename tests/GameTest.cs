@@ -80,15 +80,24 @@ public abstract class GameTest : IDisposable
         Do("click Play", "click " + region + "/" + level);
     }
 
-    /// <summary>Holds the button on the first enemy alive until the level ends or time runs out.</summary>
-    protected void Fight(float seconds)
+    /// <summary>Holds the button, keeping the pointer on the target, until done or time runs out.</summary>
+    protected bool ShootAt(Func<Component> target, Func<bool> done, float seconds)
     {
-        for (int i = 0; i < seconds / 0.1f && !Shows("text WinText") && !Shows("text LoseText"); i++)
+        for (int i = 0; i < seconds / EngineHost.FrameTime && !done(); i++)
         {
-            AlienBase target = All<AlienBase>().FirstOrDefault(a => a is Robot r ? r.hp > 0 : ((RobotSniper)a).hp > 0);
-            if (target == null) { Do("up", "wait 0.1"); continue; }
-            Aim(target);
-            Do(Input.GetMouseButton(0) ? "wait 0.08" : "down", "wait 0.08");
+            Component t = target();
+            if (t != null) Aim(t); else Do("wait 0.02");
+            if (!Input.GetMouseButton(0)) Do("down");
         }
+        Do("up");
+        return done();
+    }
+
+    protected static bool Ended { get { return GameUI.instance.endWindow.panel.activeInHierarchy; } }
+
+    /// <summary>Shoots the first enemy alive, then the next, until the level ends.</summary>
+    protected bool Fight(float seconds)
+    {
+        return ShootAt(() => All<AlienBase>().FirstOrDefault(a => a is Robot r ? r.hp > 0 : ((RobotSniper)a).hp > 0), () => Ended, seconds);
     }
 }
