@@ -15,7 +15,7 @@ namespace UnityEngine
         public static float time { get { return (float)now; } }
     }
 
-    public enum KeyCode { None, Return, Escape, Space, Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9 }
+    public enum KeyCode { None, Return, Escape, Alpha0 }
 
     /// <summary>Down and Up hold for the one frame after the host presses or releases.</summary>
     public static class Input
@@ -35,10 +35,9 @@ namespace UnityEngine
         public static int height { get { return 640; } }
     }
 
-    /// <summary>An orthographic camera looking down the z axis.</summary>
+    /// <summary>An orthographic camera looking down the z axis, unrotated.</summary>
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5;
 
         public static Camera main
