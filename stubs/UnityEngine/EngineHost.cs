@@ -60,7 +60,7 @@ namespace UnityEngine
         public static void PressKeys(IEnumerable<KeyCode> keys) { Input.keys.UnionWith(keys); }
 
         /// <summary>Active objects named by path: a name, or parent/name where names repeat.</summary>
-        public static IEnumerable<GameObject> Find(string path)
+        static IEnumerable<GameObject> Find(string path)
         {
             string[] names = path.Split('/');
             return Live().Where(g => g.activeInHierarchy && Matches(g.transform, names, names.Length - 1));
