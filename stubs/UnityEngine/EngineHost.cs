@@ -292,11 +292,13 @@ namespace UnityEngine
             objects.Remove(go);
         }
 
-        static MonoBehaviour[] Behaviours()
+        /// <summary>The components of the objects that take part in a frame: live, built and active.</summary>
+        static IEnumerable<Component> Running()
         {
-            return objects.Where(g => !g.destroyed && !g.pending && g.activeInHierarchy)
-                .SelectMany(g => g.components).OfType<MonoBehaviour>().ToArray();
+            return objects.Where(g => !g.destroyed && !g.pending && g.activeInHierarchy).SelectMany(g => g.components);
         }
+
+        static MonoBehaviour[] Behaviours() { return Running().OfType<MonoBehaviour>().ToArray(); }
 
         static bool Runs(MonoBehaviour mb) { return !mb.destroyed && mb.enabled && mb.awoken && mb.gameObject.activeInHierarchy; }
 
@@ -389,8 +391,7 @@ namespace UnityEngine
         /// <summary>Enter once for each new overlap of enabled circles on active objects, then Stay for triggers.</summary>
         static void Physics()
         {
-            CircleCollider2D[] colliders = objects.Where(g => !g.destroyed && !g.pending && g.activeInHierarchy)
-                .SelectMany(g => g.components).OfType<CircleCollider2D>().Where(c => c.enabled).ToArray();
+            CircleCollider2D[] colliders = Running().OfType<CircleCollider2D>().Where(c => c.enabled).ToArray();
             var touching = new HashSet<(CircleCollider2D, CircleCollider2D)>();
             for (int i = 0; i < colliders.Length; i++)
                 for (int j = i + 1; j < colliders.Length; j++)
