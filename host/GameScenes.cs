@@ -196,6 +196,7 @@ static class GameScenes
         ui.airstrike = PowerUp("AirStrike", canvas, ui.AirStrike);
         Button("Reload", canvas, ui.Reload);
         Button("Pause", canvas, ui.Pause);
+        Button("Finish", canvas, ui.FinishGame);
         ui.pauseGO = Go("PausePanel", canvas, false);
         Button("Resume", ui.pauseGO, ui.Unpause);
         ui.soundButton = SoundButton(Button("Sound", canvas, ui.TriggerSound));

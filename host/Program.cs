@@ -8,6 +8,7 @@ static class Program
     {
         GameHost.Setup();
         EngineHost.LoadFirstScene();
+        EngineHost.Step();
         Console.WriteLine(GameHost.Commands);
         string line;
         while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null && line.Trim() != "quit")

@@ -188,7 +188,7 @@ public class LevelTests : GameTest
     public void WinningTheDemoOfAnUnpaidRegionOffersTheLevelsInsteadOfNext()
     {
         StartLevel("Forest", 1);
-        GameUI.instance.FinishGame();
+        Do("click Finish");
         Assert.True(Shows("button Levels"));
         Assert.False(Shows("button Next"));
         Do("click Levels");
@@ -268,10 +268,10 @@ public class LevelTests : GameTest
         LevelManager.Instance.LooseGame();
         Do("wait 2.6", "click Retry");
         Assert.Contains("text Level: level: 1", Screen);
-        GameUI.instance.FinishGame();
+        Do("click Finish");
         Do("click Next");
         Assert.Contains("text Level: level: 2", Screen);
-        GameUI.instance.FinishGame();
+        Do("click Finish");
         Do("click Store");
         Assert.Equal(Scenes.SkillsStore, Application.loadedLevelName);
     }
@@ -281,7 +281,7 @@ public class LevelTests : GameTest
     {
         PlayerPrefs.SetInt(Prefs.DesertLevel, 12);
         StartLevel("Desert", 12);
-        GameUI.instance.FinishGame();
+        Do("click Finish");
         Do("click Next");
         Assert.Equal(Scenes.SelectLevel, Application.loadedLevelName);
         Assert.Contains("scrollbar Area 0.5", Screen);

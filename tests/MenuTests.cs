@@ -76,7 +76,7 @@ public class MenuTests : GameTest
         Assert.Contains("sound MenuMusic", Screen);
         Do("click Desert/1");
         Assert.DoesNotContain("sound MenuMusic", Screen);
-        GameUI.instance.FinishGame();
+        Do("click Finish");
         Do("click Home");
         Assert.Contains("sound MenuMusic", Screen);
     }
@@ -91,7 +91,7 @@ public class MenuTests : GameTest
         Login();
         Do("click Play");
         Assert.Contains("ad: banner hidden", Output("click Desert/1"));
-        GameUI.instance.FinishGame();
+        Do("click Finish");
         Assert.Contains("ad: banner shown", Output("click Home"));
     }
 
