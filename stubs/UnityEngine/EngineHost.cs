@@ -103,13 +103,14 @@ namespace UnityEngine
             var lines = new List<string> { "scene " + Application.loadedLevelName };
             GameObject[] shown = Live().Where(x => x.activeInHierarchy).ToArray();
             foreach (GameObject g in shown)
+            {
+                Transform parent = g.transform.parentTransform;
+                bool onButton = !(parent is null) && parent.GetComponent<Button>() != null;
+                string label = string.Join(" ", g.transform.children.Select(t => t.GetComponent<Text>())
+                    .Where(t => t != null && t.gameObject.activeSelf && t.text != "").Select(t => t.text));
+                Image icon = g.GetComponent<Image>();
                 foreach (Component c in g.components)
                 {
-                    Transform parent = g.transform.parentTransform;
-                    bool onButton = !(parent is null) && parent.GetComponent<Button>() != null;
-                    string label = string.Join(" ", g.transform.children.Select(t => t.GetComponent<Text>())
-                        .Where(t => t != null && t.gameObject.activeSelf && t.text != "").Select(t => t.text));
-                    Image icon = g.GetComponent<Image>();
                     string line = c is Button b ? "button "
                             + (shown.Count(x => x.name == g.name && x.GetComponent<Button>() != null) > 1 ? parent.name + "/" : "") + g.name
                             + (label != "" ? " \"" + label + "\"" : "") + (b.interactable ? "" : " (not interactable)")
@@ -123,6 +124,7 @@ namespace UnityEngine
                         : null;
                     if (line != null) lines.Add(line);
                 }
+            }
             lines.AddRange(guiDrawn.Select(label => "gui button " + label));
             lines.Add("volume " + AudioListener.volume);
             return lines;
