@@ -87,7 +87,8 @@ public class Profiles : MonoBehaviour
 		SoundsManager.Instance.PlayButton();
 		
 		isProfilesOpen = false;
-		if(loginInputFieldGO.GetComponent<InputField>().text != null)
+		// A typed name, or a returning player's current one, logs in; else the window just closes.
+		if(loginInputFieldGO.GetComponent<InputField>().text != string.Empty || !string.IsNullOrEmpty(currProfileName))
 		{
 			PressOkButton();
 		}
@@ -154,13 +155,15 @@ public class Profiles : MonoBehaviour
 	{
 		SoundsManager.Instance.PlayButton();
 		
-		// A new name fills slot 2 first, then slot 3; slot 1 is filled by the first login.
-		if(profileName2 == string.Empty)
+		// A new name fills slot 2 first, then slot 3; slot 1 is filled by the first login. An empty
+		// name fills no slot, so backing out keeps the current profile.
+		bool named = changeLoginInputFieldGO.GetComponent<InputField>().text != string.Empty;
+		if(named && profileName2 == string.Empty)
 		{
 			currProfileName = profileName2 = changeLoginInputFieldGO.GetComponent<InputField>().text;
 			SaveProfile("profile2", profileName2);
 		}
-		else if(profileName2 != string.Empty && profileName3 == string.Empty)
+		else if(named && profileName2 != string.Empty && profileName3 == string.Empty)
 		{
 			currProfileName = profileName3 = changeLoginInputFieldGO.GetComponent<InputField>().text;
 			SaveProfile("profile3", profileName3);

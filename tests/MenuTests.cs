@@ -39,8 +39,10 @@ public class MenuTests : GameTest
     [Fact]
     public void FirstLoginGreetsThenProfilesFillSlotsTwoAndThreeArePickedAndWiped()
     {
+        Do("click CreateProfile", "click ProfileBack");
         Assert.False(Shows("button Play"));
         Login("bob");
+        Do("click ChangeProfile", "click AddProfile", "click BackToProfiles", "click BackToMenu");
         Assert.Contains("text Welcome: welcome, bob", Screen);
         Do("click ChangeProfile", "click AddProfile", "type NewProfileInput ann", "key Return", "click ChangeOk");
         Assert.Equal("ann", PlayerPrefs.GetString("profile2"));
@@ -56,7 +58,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void ReturningPlayersOkKeepsSlotOne()
+    public void ReturningPlayersOkOrBackKeepsSlotOne()
     {
         Login("bob");
         Do("click SkillStore", "click Back");
@@ -64,6 +66,8 @@ public class MenuTests : GameTest
         Do("click CreateProfile", "key Return", "click Ok");
         Assert.Contains("text Welcome: welcome, bob", Screen);
         Assert.Equal("bob", PlayerPrefs.GetString("profile1"));
+        Do("click SkillStore", "click Back", "click CreateProfile", "click ProfileBack");
+        Assert.Contains("text Welcome: welcome, bob", Screen);
     }
 
     [Fact]
