@@ -373,7 +373,7 @@ public class SkillsStoreManager : MonoBehaviour
     void Update()
     {
         if (Input.GetKeyDown(KeyCode.Alpha0))
-            Nyllify();
+            Reset();
     }
 
     void Nyllify()
@@ -414,6 +414,9 @@ public class SkillsStoreManager : MonoBehaviour
     public void Reset()
     {
         Nyllify();
+        // Initialization marks only owned items, so every item is first made buyable again.
+        foreach (SkillStoreItem item in FindObjectsOfType<SkillStoreItem>())
+            item.haveAlready = false;
         Initialization();
     }
 

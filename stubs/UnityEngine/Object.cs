@@ -39,12 +39,14 @@ namespace UnityEngine
             GameObject go = target as GameObject ?? ((Component)target).gameObject;
             go.transform.root.gameObject.persistent = true;
         }
-        public static Object FindObjectOfType(Type type)
+        public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
+        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+        public static Object[] FindObjectsOfType(Type type)
         {
             return EngineHost.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components)
-                .FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
+                .Where(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray();
         }
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+        public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
     }
 
     public sealed class GameObject : Object
@@ -145,6 +147,7 @@ namespace UnityEngine
             foreach (Coroutine c in coroutines.ToArray())
                 if (c.routine == routine) EngineHost.Finish(c);
         }
+        public void StopCoroutine(Coroutine routine) { EngineHost.Finish(routine); }
         public static void print(object message) { Debug.Log(message); }
     }
 
