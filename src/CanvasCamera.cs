@@ -22,7 +22,7 @@ public class CanvasCamera : MonoBehaviour
 
     public void MoveStartButton()
     {
-        StartSpawnButton.anchoredPosition = RectTransformUtility.WorldToScreenPoint(Camera.main, LevelManager.Instance.levelInfo.SpawnPosition.position) - (rect.sizeDelta / 2);
+        StartSpawnButton.anchoredPosition = RectTransformUtility.WorldToScreenPoint(Camera.main, LevelManager.Instance.levelInfo.SpawnPosition.position) / scaler.scaleFactor - (rect.sizeDelta / 2);
     }
 
     public void StartSpawn()

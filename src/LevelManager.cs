@@ -203,7 +203,7 @@ public class LevelManager : MonoBehaviour
             curDeadCounter++;
         // The win needs all wave enemies dead and no sniper alive; a sniper's death calls this
         // without counting, only to recheck.
-        if (curDeadCounter >= enemiesCount && SniperManager.Instance.SnipersAllDead)
+        if (curDeadCounter >= enemiesCount && (SniperManager.Instance == null || SniperManager.Instance.SnipersAllDead))
         {
             WinGame();
         }

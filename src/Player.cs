@@ -44,6 +44,7 @@ public class Player : MonoBehaviour {
 	int currentCatridge;
 	float t;
 	bool playedSecondPart;
+	Coroutine reloading;
 
 
 	void Awake()
@@ -144,7 +145,7 @@ public class Player : MonoBehaviour {
 				// An empty magazine starts reloading by itself.
 				if(currentCatridge <= 0)
 				{
-					StartCoroutine(Reloading());
+					reloading = StartCoroutine(Reloading());
 				}
 			}
 		}
@@ -202,7 +203,10 @@ public class Player : MonoBehaviour {
 		// The magazine is emptied first, so the shot check blocks firing until the reload refills
 		// it.
 		currentCatridge = 0;
-		StartCoroutine(Reloading());
+		// A reload already running is stopped, so only one advances the timer.
+		if(reloading != null)
+			StopCoroutine(reloading);
+		reloading = StartCoroutine(Reloading());
 	}
 
 	IEnumerator Reloading()
@@ -264,7 +268,8 @@ public class Player : MonoBehaviour {
 		isDead = true;
 		PlaySound(SoundType.Die);
 		LevelManager.Instance.LooseGame();
-		StopCoroutine(Reloading());
+		if(reloading != null)
+			StopCoroutine(reloading);
 	}
 
 	public void Damage(int _damage)

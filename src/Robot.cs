@@ -28,6 +28,7 @@ public class Robot : AlienBase {
 	public Animator animator;
     public int priceForKill = 10;
     Coroutine delayDestroy;
+    bool isShooting;
     
     /// <summary>
     /// A robot joins robots and starts moving only once Waypoints is ready, so its path exists.
@@ -145,6 +146,9 @@ public class Robot : AlienBase {
 	}
 
 	public void ShootNow () {
+		// One shoot chain per robot: a later robot reaching the end does not add another.
+		if (isShooting) return;
+		isShooting = true;
 		StartCoroutine(Shoot(1f));
 	}
 
@@ -155,8 +159,9 @@ public class Robot : AlienBase {
     public IEnumerator Shoot(float time) {
         float dTimes = UnityEngine.Random.Range(0f, 0.8f);
         yield return new WaitForSeconds(time+dTimes);
-        // canShoot gates only the shot; the loop keeps running while the player lives.
-        if (!Player.Instance.isDead && canShoot) {
+        // canShoot and the robot's death gate only the shot; the loop keeps running while the player
+        // lives.
+        if (!Player.Instance.isDead && canShoot && !isDied) {
             animator.SetTrigger("shoot");
             PlaySound(SoundType.Shoot);
             Bullet bullet = PoolManager.getBullet(BulletType.AliensBullet);

@@ -21,7 +21,11 @@ public class LevelTests : GameTest
         PlayerPrefs.SetInt(Prefs.ForestLevel, 8);
         PlayerPrefs.SetInt(Prefs.Money, 35);
         StartLevel("Forest", 8);
+        CanvasCamera.instance.scaler.scaleFactor = 2;
+        CanvasCamera.instance.rect.sizeDelta = new Vector2(568, 320);
         Do("wait 0.5");
+        Vector2 gate = RectTransformUtility.WorldToScreenPoint(Camera.main, LevelManager.Instance.levelInfo.SpawnPosition.position);
+        Assert.Equal(gate / 2 - new Vector2(284, 160), CanvasCamera.instance.StartSpawnButton.anchoredPosition);
         Assert.Equal(1.8f, Player.Instance.reloadTime);
         Assert.Equal(8, Player.Instance.aliensDamage);
         Assert.NotNull(LevelManager.Instance.levelInfo);
@@ -54,6 +58,7 @@ public class LevelTests : GameTest
         ChooseLevel.scenes[LevelType.desert] = "TestWaves";
         try { EngineHost.Step(); }
         finally { ChooseLevel.scenes[LevelType.desert] = Scenes.DesertScene; }
+        SniperManager.Instance = null; // a stage without snipers
         Countdown(3);
         Assert.Equal(2, All<Robot>().Length);
         LevelManager.Instance.DiedEnemiesCounter();
@@ -77,6 +82,11 @@ public class LevelTests : GameTest
         Assert.Contains(All<Robot>().First(AtEnd), forked);
         Assert.All(All<Robot>(), r => Assert.False(r.isMoving));
         Assert.True(Until(() => Player.Instance.armor < 100, 5));
+        // Later robots reaching the end add no shoot chains: in 2.4 s a robot fires at most twice.
+        for (int i = 0; i < 4; i++) Robot.StopAliensAndShoot();
+        var shots = new HashSet<Bullet>();
+        Until(() => { shots.UnionWith(All<Bullet>().Where(b => b.tag == Tags.Bullet)); return false; }, 2.4f);
+        Assert.True(shots.Count <= 2 * All<Robot>().Length, shots.Count + " shots");
     }
 
     [Fact]

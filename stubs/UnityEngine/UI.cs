@@ -60,7 +60,10 @@ namespace UnityEngine.UI
         public string text = "";
     }
 
-    public class CanvasScaler : Behaviour { }
+    public class CanvasScaler : Behaviour
+    {
+        public float scaleFactor = 1;
+    }
 }
 
 namespace UnityEngine.EventSystems
