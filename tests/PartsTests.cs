@@ -67,7 +67,7 @@ public class PartsTests : GameTest
     [Fact]
     public void AddAndClearButtonsFillAndEmptyTheTable()
     {
-        NewBehaviourScript script = new GameObject("Table").AddComponent<NewBehaviourScript>();
+        Vector3TableTester script = new GameObject("Table").AddComponent<Vector3TableTester>();
         Do("wait 0.02", "click Add", "click Add");
         Assert.Equal(2, script.table.Dic.Count);
         Do("click Clear");

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class NewBehaviourScript : MonoBehaviour {
+public class Vector3TableTester : MonoBehaviour {
 
 
 
