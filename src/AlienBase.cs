@@ -9,23 +9,23 @@ public class AlienBase : MonoBehaviour {
 	/// A type with no AudioSource mapped is skipped silently; isPlaying reports false for it.
 	/// </summary>
 	protected void PlaySound(SoundType type){
-		AudioSource Tmp_audioSorce = null;
-		if (sounds.Dic.TryGetValue(type, out Tmp_audioSorce)) {
-			Tmp_audioSorce.Play();
+		AudioSource source = null;
+		if (sounds.Dic.TryGetValue(type, out source)) {
+			source.Play();
 		}
 	}
 	protected void PlaySound(SoundType type, AudioClip clip)
 	{
-		AudioSource Tmp_audioSorce = null;
-		if (sounds.Dic.TryGetValue(type, out Tmp_audioSorce)){
+		AudioSource source = null;
+		if (sounds.Dic.TryGetValue(type, out source)){
 			// PlayOneShot lets the clip overlap whatever that source is already playing.
-			Tmp_audioSorce.PlayOneShot(clip);
+			source.PlayOneShot(clip);
 		}
 	}
 	protected bool isPlaying(SoundType type){
-		AudioSource Tmp_audioSorce = null;
-		if (sounds.Dic.TryGetValue(type, out Tmp_audioSorce)) {
-			return Tmp_audioSorce.isPlaying;
+		AudioSource source = null;
+		if (sounds.Dic.TryGetValue(type, out source)) {
+			return source.isPlaying;
 		}
 		return false;
 	}

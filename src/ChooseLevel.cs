@@ -63,7 +63,7 @@ public class ChooseLevel : MonoBehaviour
         if (SoundsManager.Instance != null)
             Destroy(SoundsManager.Instance.gameObject);
 
-        StaticVariables.CurrenLevelType = type;
+        StaticVariables.CurrentLevelType = type;
         StaticVariables.CurrentLevel = num;
         Application.LoadLevel(scenes[type]);
     }

@@ -80,15 +80,15 @@ public class GameUI : MonoBehaviour
         if (StaticVariables.CurrentLevel < 12)
         {
             StaticVariables.CurrentLevel++;
-            SaveData.instance.SetSave(Prefs.LastAreaPlayed, (int)StaticVariables.CurrenLevelType);
+            SaveData.instance.SetSave(Prefs.LastAreaPlayed, (int)StaticVariables.CurrentLevelType);
             Application.LoadLevel(Application.loadedLevel);
         }
         else
         {
-            if(StaticVariables.CurrenLevelType!=LevelType.iceland)
-            	SaveData.instance.SetSave(Prefs.LastAreaPlayed, (int)StaticVariables.CurrenLevelType + 1);
+            if(StaticVariables.CurrentLevelType!=LevelType.iceland)
+            	SaveData.instance.SetSave(Prefs.LastAreaPlayed, (int)StaticVariables.CurrentLevelType + 1);
 		   else
-			    SaveData.instance.SetSave(Prefs.LastAreaPlayed, (int)StaticVariables.CurrenLevelType);
+			    SaveData.instance.SetSave(Prefs.LastAreaPlayed, (int)StaticVariables.CurrentLevelType);
             Application.LoadLevel(Scenes.SelectLevel);
         }
     }

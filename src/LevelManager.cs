@@ -44,7 +44,7 @@ public class LevelManager : MonoBehaviour
     }
     IEnumerator Start()
     {
-        levelName = StaticVariables.CurrenLevelType;
+        levelName = StaticVariables.CurrentLevelType;
         levelNumber = StaticVariables.CurrentLevel;
         if (Player.Instance != null)
 
@@ -98,8 +98,8 @@ public class LevelManager : MonoBehaviour
 
     public void LoadWaveData()
     {
-        TextAsset ss = Resources.Load<TextAsset>("xmls2/" + ChooseLevel.scenes[levelName]);
-        StringReader stringReader = new StringReader(ss.text);
+        TextAsset textAsset = Resources.Load<TextAsset>("xmls2/" + ChooseLevel.scenes[levelName]);
+        StringReader stringReader = new StringReader(textAsset.text);
         string line = string.Empty;
         // Line N of the region file holds level N; a file shorter than that yields null and the
         // level gets no waves.
@@ -208,13 +208,13 @@ public class LevelManager : MonoBehaviour
             WinGame();
         }
     }
-    public void LooseGame()
+    public void LoseGame()
     {
         print("loose");
-        StartCoroutine(Loose());
+        StartCoroutine(Lose());
     }
 
-    IEnumerator Loose()
+    IEnumerator Lose()
     {
        
         yield return new WaitForSeconds(2.5f);

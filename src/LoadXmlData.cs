@@ -14,7 +14,7 @@ public class LoadXmlData
 	/// </summary>
 	public static List<string> GetLevel(LevelType leveltype, int levelnumber)
 	{
-		List<string> arrayagenda = new List<string>();
+		List<string> waves = new List<string>();
 		string number = levelnumber.ToString ();
 		XmlDocument xmlDoc = new XmlDocument ();
 		// With no resolver, Load does not fetch external DTDs or entities.
@@ -28,11 +28,11 @@ public class LoadXmlData
 		
 		foreach (XmlNode levelInfo in levelList) 
 		{
-			XmlNodeList levelcontent = levelInfo.ChildNodes;
-			foreach (XmlNode elemen in levelcontent) 
+			XmlNodeList children = levelInfo.ChildNodes;
+			foreach (XmlNode element in children) 
 			{
-				if (elemen.Name == "number" && elemen.InnerText == number ) {
-					levelContent = levelcontent;
+				if (element.Name == "number" && element.InnerText == number ) {
+					levelContent = children;
 					// This leaves only the inner loop. If several levels share a number, the last
 					// one wins.
 					break;
@@ -43,13 +43,13 @@ public class LoadXmlData
 		if (levelContent != null) 
 		{
 			// wave content
-			foreach (XmlNode elemen in levelContent) 
+			foreach (XmlNode element in levelContent) 
 			{
-				if (elemen.Name == "wave")
-				arrayagenda.Add(elemen.InnerText);
+				if (element.Name == "wave")
+				waves.Add(element.InnerText);
 			}
 		}	
-		return arrayagenda;
+		return waves;
 	}
 
 	/// <summary>

@@ -267,7 +267,7 @@ public class Player : MonoBehaviour {
 		animator.SetTrigger("die");
 		isDead = true;
 		PlaySound(SoundType.Die);
-		LevelManager.Instance.LooseGame();
+		LevelManager.Instance.LoseGame();
 		if(reloading != null)
 			StopCoroutine(reloading);
 	}

@@ -29,10 +29,10 @@ public class RobotSniper : AlienBase
         SniperManager.Instance.aliveSnipersCount++;
         animator = GetComponent<Animator>();
         playerTransform = Player.Instance.transform;
-        Vector3 Dir = playerTransform.position - transform.position;
+        Vector3 dir = playerTransform.position - transform.position;
         // 57.29578 converts radians to degrees; the extra -100 degrees offsets the sprite's own
         // facing so it points at the player.
-        float angle = Mathf.Atan2(Dir.y, Dir.x) * 57.29578f;
+        float angle = Mathf.Atan2(dir.y, dir.x) * 57.29578f;
         transform.rotation = (Quaternion.AngleAxis(angle - 100, Vector3.forward));
         // The starting hp becomes the full value, so the health bar ratio is measured against
         // whatever hp the prefab was set to.

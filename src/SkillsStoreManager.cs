@@ -40,7 +40,7 @@ public class SkillsStoreManager : MonoBehaviour
     public Sprite heroActiveSprite;
     public Sprite awesomeActiveSprite;
 
-    [Header("ItesmImage")]
+    [Header("ItemsImage")]
     public Image[] healthImage;
     public Image[] armorImage;
     public Image[] weaponImage;
@@ -56,7 +56,7 @@ public class SkillsStoreManager : MonoBehaviour
     public SkillStoreItem heroSkill;
     public SkillStoreItem awesomeSkill;
 
-    [Header("Byunig")]
+    [Header("Buying")]
     public Text moneyText;
     public Text changeMoneyText;
     public GameObject changeMoneyGO;
@@ -189,7 +189,7 @@ public class SkillsStoreManager : MonoBehaviour
 
             float a = money;
             bool canBuy = a >= item.price;
-            canBuy = canBuy && CheckAvailibility();
+            canBuy = canBuy && CheckAvailability();
 
 			if(currItem.skill==Skills.WPower3 || currItem.skill==Skills.WPower4)
 			{
@@ -354,11 +354,11 @@ public class SkillsStoreManager : MonoBehaviour
         StartCoroutine(ChangeMoneyText());
     }
 
-    void SetNewPlayerPrefsValue(string str_value, string str_num, int value)
+    void SetNewPlayerPrefsValue(string valueKey, string itemKey, int value)
     {
-        SaveData.instance.SetSave(str_value, value);
-        int num = SaveData.instance.GetSave(str_num);
-        SaveData.instance.SetSave(str_num, num + 1);
+        SaveData.instance.SetSave(valueKey, value);
+        int num = SaveData.instance.GetSave(itemKey);
+        SaveData.instance.SetSave(itemKey, num + 1);
     }
 
     IEnumerator ChangeMoneyText()
@@ -376,7 +376,7 @@ public class SkillsStoreManager : MonoBehaviour
             Reset();
     }
 
-    void Nyllify()
+    void Nullify()
     {
         SaveData.instance.SetSave(Prefs.Money, 0);
 
@@ -413,14 +413,14 @@ public class SkillsStoreManager : MonoBehaviour
 
     public void Reset()
     {
-        Nyllify();
+        Nullify();
         // Initialization marks only owned items, so every item is first made buyable again.
         foreach (SkillStoreItem item in FindObjectsOfType<SkillStoreItem>())
             item.haveAlready = false;
         Initialization();
     }
 
-    bool CheckAvailibility()
+    bool CheckAvailability()
     {
         bool can = false;
         switch (currItem.type)

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public static class StaticVariables
 {
-    public static LevelType CurrenLevelType;
+    public static LevelType CurrentLevelType;
 
     // Текущим уровень.
     public static int CurrentLevel;

@@ -5,7 +5,7 @@ using UnityEngine;
 // It is here to allows us to return into scene with demo
 
 public class WP8NativePreviewBackButton : WPNFeaturePreview{
-    string initalSceneName = "scene";
+    string initialSceneName = "scene";
     
     public static WP8NativePreviewBackButton Create(){
         return (new GameObject("BackButton")).AddComponent<WP8NativePreviewBackButton>();
@@ -15,7 +15,7 @@ public class WP8NativePreviewBackButton : WPNFeaturePreview{
         // The object survives scene loads, so the scene loaded when it wakes is remembered as the
         // one Back returns to.
         DontDestroyOnLoad(gameObject);
-        initalSceneName = Application.loadedLevelName;
+        initialSceneName = Application.loadedLevelName;
     }
  
     void OnGUI(){
@@ -26,11 +26,11 @@ public class WP8NativePreviewBackButton : WPNFeaturePreview{
 
         // The button appears only outside that scene; GUI.color is restored so later OnGUI drawing
         // keeps its colour.
-        if (!Application.loadedLevelName.Equals(initalSceneName)){
+        if (!Application.loadedLevelName.Equals(initialSceneName)){
             Color previousColor = GUI.color;
             GUI.color = Color.green;
             if (GUI.Button(new Rect(x, y, size, size * 0.4f), ("Back"))){
-                Application.LoadLevel(initalSceneName);
+                Application.LoadLevel(initialSceneName);
             }
             GUI.color = previousColor;
         }

@@ -275,7 +275,7 @@ public class LevelTests : GameTest
     public void EndWindowRetriesGoesToTheNextLevelAndToTheStore()
     {
         StartLevel("Desert", 1);
-        LevelManager.Instance.LooseGame();
+        LevelManager.Instance.LoseGame();
         Do("wait 2.6", "click Retry");
         Assert.Contains("text Level: level: 1", Screen);
         Do("click Finish");

@@ -34,7 +34,7 @@ public class PickerTests : GameTest
         Assert.Equal(Scenes.SelectLevel, Application.loadedLevelName);
         Do("click Forest/1");
         Assert.Equal(Scenes.ForestScene, Application.loadedLevelName);
-        Assert.Equal(LevelType.forest, StaticVariables.CurrenLevelType);
+        Assert.Equal(LevelType.forest, StaticVariables.CurrentLevelType);
     }
 
     [Fact]
