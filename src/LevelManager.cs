@@ -153,7 +153,7 @@ public class LevelManager : MonoBehaviour
                 // kept.
                 while (pause)
                 {
-                    yield return new WaitForEndOfFrame(); ;
+                    yield return new WaitForEndOfFrame();
                 }
                 SpawnEnemy(enemy);
                 t = 0;
@@ -161,7 +161,7 @@ public class LevelManager : MonoBehaviour
                 {
                     while (pause)
                     {
-                        yield return new WaitForEndOfFrame(); ;
+                        yield return new WaitForEndOfFrame();
                     }
                     t += Time.deltaTime;
                     yield return new WaitForEndOfFrame();
@@ -173,7 +173,7 @@ public class LevelManager : MonoBehaviour
             {
                 while (pause)
                 {
-                    yield return new WaitForEndOfFrame(); ;
+                    yield return new WaitForEndOfFrame();
                 }
                 t += Time.deltaTime;
                 yield return new WaitForEndOfFrame();
@@ -230,7 +230,7 @@ public class LevelManager : MonoBehaviour
         // Marking the player dead stops snipers from rescheduling shots after the win.
         Player.Instance.isDead = true;
         bool firstOpenDemoOfPaidLevel = false;
-        if (levelNumber == 1 && (int)levelName != (int)LevelType.desert)
+        if (levelNumber == 1 && levelName != LevelType.desert)
         {
             if (levelName == LevelType.forest && SaveData.instance.GetSave(Prefs.ForestPurchase) < 1
             || (levelName == LevelType.iceland && SaveData.instance.GetSave(Prefs.IcelandPurchase) < 1))

@@ -31,7 +31,7 @@ public class LevelsUI : MonoBehaviour
 		// The sound pref holds 1 or 0 and is used directly as the listener volume. The default of
 		// 1 means sound is on.
 		int sound = PlayerPrefs.GetInt (Prefs.Sound, 1);
-		AudioListener.volume = (float)sound;
+		AudioListener.volume = sound;
 		
 		CheckItemsForPurchase ();
 	}

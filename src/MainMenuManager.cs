@@ -6,7 +6,7 @@ public class MainMenuManager : MonoBehaviour
 	private void Start()
 	{
 		int sound = PlayerPrefs.GetInt (Prefs.Sound, 1);
-		AudioListener.volume = (float)sound;
+		AudioListener.volume = sound;
 		
 		// Only a stored value of exactly 1 shows the on sprite.
 		soundButton.image.sprite = sound == 1 ? soundButton.onSprite : soundButton.offSprite;
@@ -36,7 +36,7 @@ public class MainMenuManager : MonoBehaviour
 		int sound = PlayerPrefs.GetInt (Prefs.Sound, 1);
 		// Flips the value. Anything other than 1 becomes 1.
 		sound = sound == 1 ? 0 : 1;
-		AudioListener.volume = (float)sound;
+		AudioListener.volume = sound;
 		soundButton.image.sprite = sound == 1 ? soundButton.onSprite : soundButton.offSprite;
 		// The pref is saved so the next scene's Start restores this state.
 		PlayerPrefs.SetInt (Prefs.Sound, sound);

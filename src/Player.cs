@@ -68,12 +68,12 @@ public class Player : MonoBehaviour {
 		// applies.
 		if(health == 0)
 			health = 100;
-		GameUI.instance.healthSlider.value = (float)health;
+		GameUI.instance.healthSlider.value = health;
 		//armor
 		armor = SaveData.instance.GetSave(Prefs.Armor);
 		if(armor == 0)
 			armor = 100;
-		GameUI.instance.armorSlider.value = (float)armor;
+		GameUI.instance.armorSlider.value = armor;
 
 		//wrate
 		int _rate = SaveData.instance.GetSave(Prefs.WRate);
@@ -92,18 +92,18 @@ public class Player : MonoBehaviour {
 		if(SaveData.instance.GetSave(Prefs.Hero) == 1)
 		{
 			armor += 10;
-			GameUI.instance.armorSlider.value = (float)armor;
+			GameUI.instance.armorSlider.value = armor;
 			health += 10;
-			GameUI.instance.healthSlider.value = (float)health;
+			GameUI.instance.healthSlider.value = health;
 		}
 
 		//awesome
 		if(SaveData.instance.GetSave(Prefs.Awesome) == 1)
 		{
 			armor += 10;
-			GameUI.instance.armorSlider.value = (float)armor;
+			GameUI.instance.armorSlider.value = armor;
 			health += 10;
-			GameUI.instance.healthSlider.value = (float)health;
+			GameUI.instance.healthSlider.value = health;
 			timeBetweenShoots -= 0.01f;
 		}
 
@@ -140,8 +140,7 @@ public class Player : MonoBehaviour {
 
 				currentCatridge--;
 				// The bar shows the rounds left as a fraction, e.g. 9 of 15 gives 0.6.
-				float _timeDown = currentCatridge <= 0 ? 0 : ((float)currentCatridge / (float)catridgeCopacity);
-				GameUI.instance.reloadSlider2.fillAmount = _timeDown;
+				GameUI.instance.reloadSlider2.fillAmount = currentCatridge <= 0 ? 0 : ((float)currentCatridge / catridgeCopacity);
 				// An empty magazine starts reloading by itself.
 				if(currentCatridge <= 0)
 				{
@@ -217,8 +216,7 @@ public class Player : MonoBehaviour {
 		while(t < reloadTime)
 		{
 			t += Time.deltaTime;
-			float _portion = t / reloadTime;
-			GameUI.instance.reloadSlider2.fillAmount = _portion;
+			GameUI.instance.reloadSlider2.fillAmount = t / reloadTime;
 
 			// The closing clip plays once, within the last 0.62 s, and only after the opening clip
 			// has finished on that source.
@@ -285,7 +283,7 @@ public class Player : MonoBehaviour {
 				{
 					armor = 0;
 				}
-				GameUI.instance.armorSlider.value = (float)armor;
+				GameUI.instance.armorSlider.value = armor;
 			}
 			else
 			{
@@ -296,7 +294,7 @@ public class Player : MonoBehaviour {
 				{
 					Death();
 				}
-				GameUI.instance.healthSlider.value = (float)health;
+				GameUI.instance.healthSlider.value = health;
 			}
 		}
 	}

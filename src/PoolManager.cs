@@ -76,9 +76,8 @@ public class PoolManager : MonoBehaviour {
 
 	static Bullet getJustBullet(BulletType type)
 	{
-		Bullet b = null;
 		// Reuse a free bullet of the same type, skipping entries that have been destroyed.
-		b = instance.bullets.Find(i => i != null && i.type == type && !i.isUsed);
+		Bullet b = instance.bullets.Find(i => i != null && i.type == type && !i.isUsed);
 		if(b == null)
 		{
 			// bulletPrefabs needs a prefab for every type requested; a new copy is parented to the
@@ -99,9 +98,8 @@ public class PoolManager : MonoBehaviour {
 
 	public static hpBar GetHpBar()
 	{
-		hpBar h = null;
 		// An hp bar counts as free when it is inactive in the hierarchy.
-		h = instance.hp_bars.Find(i => i != null && !i.gameObject.activeInHierarchy);
+		hpBar h = instance.hp_bars.Find(i => i != null && !i.gameObject.activeInHierarchy);
 		
 		if(h == null)
 		{

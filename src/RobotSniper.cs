@@ -30,10 +30,9 @@ public class RobotSniper : AlienBase
         animator = GetComponent<Animator>();
         playerTransform = Player.Instance.transform;
         Vector3 dir = playerTransform.position - transform.position;
-        // 57.29578 converts radians to degrees; the extra -100 degrees offsets the sprite's own
-        // facing so it points at the player.
-        float angle = Mathf.Atan2(dir.y, dir.x) * 57.29578f;
-        transform.rotation = (Quaternion.AngleAxis(angle - 100, Vector3.forward));
+        // The extra -100 degrees offsets the sprite's own facing so it points at the player.
+        float angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
+        transform.rotation = Quaternion.AngleAxis(angle - 100, Vector3.forward);
         // The starting hp becomes the full value, so the health bar ratio is measured against
         // whatever hp the prefab was set to.
         fullHp = hp;

@@ -112,12 +112,10 @@ public class SaveData: MonoBehaviour
 		SetCurrProfile();
 	}
 
-	public int GetSave(string value)
+	public int GetSave(string key)
 	{
 		// A missing key reads as 0, and callers treat 0 as unset.
-		int v = PlayerPrefs.GetInt (value, 0);
-		return 
-			v;
+		return PlayerPrefs.GetInt (key, 0);
 	}
 
 	public void SetSave(string key, int value)

@@ -96,8 +96,7 @@ public class SkillsStoreManager : MonoBehaviour
         if (a == 0) armor = 100;
         else armor = a;
 
-        int r = SaveData.instance.GetSave(Prefs.WRate);
-        wrate = r;
+        wrate = SaveData.instance.GetSave(Prefs.WRate);
 
         money = SaveData.instance.GetSave(Prefs.Money);
         moneyText.text = "coins: " + (int)money;
@@ -187,8 +186,7 @@ public class SkillsStoreManager : MonoBehaviour
             itemDescriptionText.text = item.description;
             itemPriceText.text = "PRICE:  " + item.price.ToString(); 
 
-            float a = money;
-            bool canBuy = a >= item.price;
+            bool canBuy = money >= item.price;
             canBuy = canBuy && CheckAvailability();
 
 			if(currItem.skill==Skills.WPower3 || currItem.skill==Skills.WPower4)

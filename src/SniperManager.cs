@@ -28,7 +28,7 @@ public class SniperManager : MonoBehaviour
     {
         // Postaments are appended, not replaced, so calling StartSpawn twice would list each one
         // twice.
-        GameObject[] posts = GameObject.FindGameObjectsWithTag("postament");
+        GameObject[] posts = GameObject.FindGameObjectsWithTag(Tags.Postament);
         isTimerActive = true;
         foreach (var item in posts)
         {

@@ -8,7 +8,7 @@ public class WP8NativePreviewBackButton : WPNFeaturePreview{
     string initialSceneName = "scene";
     
     public static WP8NativePreviewBackButton Create(){
-        return (new GameObject("BackButton")).AddComponent<WP8NativePreviewBackButton>();
+        return new GameObject("BackButton").AddComponent<WP8NativePreviewBackButton>();
     }
 
     void Awake(){
@@ -29,7 +29,7 @@ public class WP8NativePreviewBackButton : WPNFeaturePreview{
         if (!Application.loadedLevelName.Equals(initialSceneName)){
             Color previousColor = GUI.color;
             GUI.color = Color.green;
-            if (GUI.Button(new Rect(x, y, size, size * 0.4f), ("Back"))){
+            if (GUI.Button(new Rect(x, y, size, size * 0.4f), "Back")){
                 Application.LoadLevel(initialSceneName);
             }
             GUI.color = previousColor;
